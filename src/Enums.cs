@@ -21,7 +21,7 @@ public interface ICardboardPointer {
 	void OnGazeTriggerEnd(Camera camera);
 }
 public enum SETTING_EVENT{
-	QUALITY_HIGH , QUALITY_LOW
+	QUALITY_HIGH , QUALITY_LOW, GFX_HIGHQ_ON, GFX_HIGHQ_OFF
 }
 
 /// <summary>
@@ -31,5 +31,6 @@ public enum BOOL3
 {
 	YES = +1,
 	DEFAULT = 0,
+	UNSET = 0,
 	NO = -1
 }

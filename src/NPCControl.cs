@@ -999,7 +999,7 @@ public class WEMenuScreen
 	
 	Transform sc;
 	
-	public WEMenuScreen(WEMenuTitle menutitle, WEMenuItem[] items) { mt = menutitle; mi = items; }
+	public WEMenuScreen(WEMenuTitle menutitle, params WEMenuItem[] items) { mt = menutitle; mi = items; }
 	
 	static Vector3 tt_offset = new Vector3(-0.3f,0,0.8f);
 	static Vector3 offset = new Vector3(0,0,0.8f);

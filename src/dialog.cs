@@ -15,7 +15,7 @@ public class Dialog {
 	
 	private string source = "<>";
 
-	public Dialog(SentenceGeneric[] s) {
+	public Dialog(params SentenceGeneric[] s) {
 		this.s = s;
 	}
 	
