@@ -134,7 +134,9 @@ public static class Scenes
         Io<IOSofa>("sofa", 75, 12);
         Io<IOFruits>("fruits", 90, 12);
         Io<IOPlants>("plants", 105, 12);
-        GameObject lamp = Io<IOLightGen>("lamp", 120, 12);
+        // The lamp stands ahead, where the tutorial's walk and run end.
+        GameObject lamp = Box("lamp", null, new Vector3(0.9f, 1.3f, 2.8f), 0.25f);
+        lamp.AddComponent<IOLightGen>();
         Make("lamplight", lamp.transform, Vector3.zero, Vector3.one, typeof(Light));
         Make("lampabj", lamp.transform, Vector3.zero, Vector3.one, typeof(MeshRenderer));
         Make("TW0", null, new Vector3(3, 1, 0), new Vector3(0.1f, 2, 6), typeof(Collider));

@@ -685,7 +685,7 @@ public class IOFABRun : FABIOBase
 		if(WEFPSController.isLocked())
 			return "Locked";
 		else
-			return Controller.isWalking()? "Halt" : "Run";
+			return Controller.isWalkingFast()? "Halt" : "Run";
 	}
 	
 	

@@ -114,8 +114,7 @@ public class WorldControl : MonoBehaviour {
 
 	private static string getAresTime2()
 	{
-		// The hour is multiplied by 24*60*1000 rather than 3600*1000.
-		long ms = System.DateTime.Now.Hour * 24 * 60 * 1000 + System.DateTime.Now.Minute * 1000 * 60 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
+		long ms = System.DateTime.Now.Hour * 60 * 60 * 1000 + System.DateTime.Now.Minute * 1000 * 60 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
 		// Dividing by 8640 fits the day into 10000 units: 1000 per shown hour, so 10 hours per
 		// day.
 		ms = ms / 8640;
@@ -126,7 +125,7 @@ public class WorldControl : MonoBehaviour {
 
 	public static string getAresTime()
 	{
-	    long ms = System.DateTime.Now.Hour * 24 * 60 * 1000 + System.DateTime.Now.Minute * 1000 * 60 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
+	    long ms = System.DateTime.Now.Hour * 60 * 60 * 1000 + System.DateTime.Now.Minute * 1000 * 60 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
 	    ms = ms / 8640;
 	    return ""+ (int) ms / 1000 + ":" + ((int)((ms % 1000)/100)) + "." +((int) ms % 100) + "\n32584-4.48";
 	}
