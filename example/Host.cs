@@ -44,14 +44,13 @@ public static class Host
         return true;
     }
 
-    /// <summary>An active object by name, else the activator of the open menu's entry with that title.</summary>
+    /// <summary>The activator of the open menu's entry with that title, else an active object by name
+    /// (the entry first: "Tutorial" names both an entry and the tutorial's object).</summary>
     private static GameObject Find(string name)
     {
-        GameObject go = GameObject.Find(name);
-        if (go != null) return go;
         foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType<TextMesh>())
             if (t.name == "Text-title" && t.text == name) return t.transform.parent.Find("Activator").gameObject;
-        return null;
+        return GameObject.Find(name);
     }
 
     public static void Trigger() { Cardboard.SDK.PullTrigger(); }

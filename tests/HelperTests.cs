@@ -1,4 +1,4 @@
-// Dialog timing and the UTILS helpers.
+// Dialog timing, the UTILS helpers and the scene's helper scripts (job 24).
 using UnityEngine;
 using Xunit;
 
@@ -51,5 +51,62 @@ public class HelperTests
         Assert.Equal(20f, UTILS.eulerDeltaFixed(10, 350));
         Assert.Equal(180f, UTILS.eulerDeltaFixed(270, 90));
         Assert.Equal(33f, UTILS.eulerDeltaFixed(327, 0), 3);
+    }
+
+    [Fact]
+    public void Dice_and_variance()
+    {
+        Random.InitState(1);
+        int hits = 0;
+        for (int i = 0; i < 1000; i++) if (UTILS.dice(0.25f)) hits++;
+        // True with a chance of 1 - f; never at f = 1.
+        Assert.InRange(hits, 700, 800);
+        Assert.False(UTILS.dice(1f));
+        // The mean squared deviation, with no square root.
+        Assert.Equal(1.25f, UTILS.StdDev(new float[] { 1, 2, 3, 4 }));
+    }
+
+    [Fact]
+    public void Scene_helpers_switch_renderers_find_clips_log_and_copy()
+    {
+        Isolated.Run(() =>
+        {
+            Play.Apartment();
+            Renderer sheets = GameObject.Find("sheets").GetComponent<Renderer>(), flat = GameObject.Find("sheets-flat").GetComponent<Renderer>();
+            UTILS.setShaderRendererStatus("Custom/Sheets", true);
+            Assert.True(sheets.enabled && flat.enabled);
+            UTILS.setShaderRendererStatus("Custom/Sheets", false);
+            Assert.False(sheets.enabled || flat.enabled);
+            Assert.True(GameObject.Find("button").GetComponent<Renderer>().enabled);
+
+            Animator an = new GameObject("anim").AddComponent<Animator>();
+            AnimationClip clip = new AnimationClip();
+            clip.name = "open";
+            an.runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { clip } };
+            Assert.Same(clip, UTILS.GetAnimationClip(an, "open"));
+            Assert.Null(UTILS.GetAnimationClip(an, "close"));
+            Assert.Null(UTILS.GetAnimationClip(null, "open"));
+
+            GameObject samples = GameObject.Find("samples");
+            Renderer own = samples.GetComponent<Renderer>(), child = GameObject.Find("samples-child").GetComponent<Renderer>();
+            samples.SendMessage("HideChildren");
+            Assert.False(own.enabled || child.enabled);
+            samples.SendMessage("Show");
+            Assert.True(own.enabled && !child.enabled);
+            samples.SendMessage("ShowChildren");
+            Assert.True(own.enabled && child.enabled);
+            samples.SendMessage("Hide");
+            Assert.True(!own.enabled && child.enabled);
+
+            // DebugThis logs every 51 frames; the tracker copies the camera.
+            int logs = Play.Log.Split("DebugThis/True").Length;
+            Host.Head(30, 10, 0);
+            Host.Wait(5.1f);
+            Assert.Equal(logs + 5, Play.Log.Split("DebugThis/True").Length);
+            Assert.Contains("UnityEngine.Transform/True", Play.Log);
+            Transform tracker = GameObject.Find("tracker-camera").transform, cam = CameraGaze.instance().transform;
+            Assert.Equal(cam.localRotation, tracker.localRotation);
+            Assert.Equal(cam.localPosition, tracker.localPosition);
+        });
     }
 }

@@ -54,4 +54,21 @@ public class ReaderTests
             Assert.Contains("Event sequence does not exist:%missing", Play.Log);
         });
     }
+
+    [Fact]
+    public void Apartment_plays_lines_of_its_own_and_of_the_common_file()
+    {
+        Isolated.Run(() =>
+        {
+            Play.Exploring();
+            Host.Look("Bed", -15);
+            Host.Wait(3f);
+            Assert.Equal("I could sleep a little.", Play.Text("TextZone"));
+            Host.Head(0, 0, 0);
+            Host.Wait(2f);
+            LogicItem.process(LogicItem.at("%unimpl"));
+            Host.Wait(1f);
+            Assert.Equal("Not available yet.", Play.Text("TextZone"));
+        });
+    }
 }

@@ -91,4 +91,20 @@ public class StateTests
             Assert.Equal("0", GameState.retr("brothought"));
         });
     }
+
+    [Fact]
+    public void Story_flags_last_to_the_next_launch()
+    {
+        Isolated.Run(() =>
+        {
+            Play.Apartment();
+            GameStatus.ticketsthough = true;
+        }, () =>
+        {
+            // Boot then apartment is no scene change: the saved flag comes back.
+            Play.Apartment();
+            Assert.True(GameStatus.ticketsthough);
+            Assert.False(GameStatus.journeysthough);
+        });
+    }
 }

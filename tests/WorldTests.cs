@@ -1,6 +1,7 @@
 // World control (job 20): the clock, the tickets dialogue and the hidden bed scene.
 using System;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class WorldTests
@@ -41,5 +42,83 @@ public class WorldTests
             Environment.SetEnvironmentVariable("TZ", tz);
             TimeZoneInfo.ClearCachedData();
         }
+    }
+
+    /// <summary>Stares at that object (if any) with that roll, looks ahead again and returns the
+    /// dialog box's texts of the next seconds, one a line.</summary>
+    private static string Stare(string name, float roll, float seconds)
+    {
+        if (name != null)
+        {
+            Host.Look(name, roll);
+            Host.Wait(2f);
+            Host.Head(0, 0, 0);
+        }
+        string seen = "\n";
+        for (int i = 0; i < seconds * 10; i++)
+        {
+            Host.Wait(0.1f);
+            seen += Play.Text("TextZone") + "\n";
+        }
+        return seen;
+    }
+
+    [Fact]
+    public void Tickets_dialogue_plays_once_after_rei_and_the_journey()
+    {
+        Isolated.Run(() =>
+        {
+            Play.Exploring();
+            string seen = Stare("Rei", 0, 8);
+            Assert.Contains("\nGood evening, Ryan.\n", seen);
+            Assert.DoesNotContain("Journey", seen);
+            GameStatus.rockethought = true;
+            GameStatus.expeditionalpha = true;
+            Stare("poster", -15, 9);
+            seen = Stare("poster", -15, 45);
+            // Refused while the poster's line runs, sent as soon as it ends, then never again.
+            Assert.Matches(@"(?s)\nNew Gaia, here I am!\n.*\nJourney!\?\n.*\nthe hidden scene!\n", seen);
+            Assert.False(DialogControl.hasDialog());
+        });
+    }
+
+    [Fact]
+    public void Hidden_bed_scene_plays_once_after_twenty_seconds_in_bed()
+    {
+        Isolated.Run(() =>
+        {
+            Play.Exploring();
+            Stare("eden", -15, 9);
+            Stare("Bed", 0, 1);
+            // Not counted while the lamp's hue is below 0.9.
+            Assert.True(IOLightGen.hue < 0.9f);
+            Host.Wait(15f);
+            IOLightGen lamp = GameObject.Find("lamp").GetComponent<IOLightGen>();
+            for (int i = 0; i < 50 && IOLightGen.hue < 0.9f; i++) lamp.onRightTilt();
+            Host.Wait(12f);
+            Assert.False(DialogControl.hasDialog());
+            // Getting up starts the count again.
+            Stare("Bed", 15, 1);
+            Assert.False(GameState.retrb("_inbed"));
+            Stare("Bed", 0, 18);
+            Assert.False(DialogControl.hasDialog());
+            for (int i = 0; i < 50 && !FaderControl.inProgress(); i++) Host.Wait(0.1f);
+            Renderer sheets = GameObject.Find("sheets").GetComponent<Renderer>(), flat = GameObject.Find("sheets-flat").GetComponent<Renderer>(), fader = GameObject.Find("Fader").GetComponent<Renderer>();
+            Animation hips = GameObject.Find("Hips").GetComponent<Animation>();
+            Host.Wait(2.5f);
+            Assert.Equal("Ryan?", Play.Text("TextZone"));
+            Assert.True(flat.enabled && !sheets.enabled && fader.enabled);
+            Assert.True(hips.IsPlaying("eden") && hips["eden"].speed == 1);
+            Host.Wait(3.5f);
+            Assert.False(fader.enabled);
+            Host.Wait(10f);
+            Assert.True(sheets.enabled && !flat.enabled && fader.enabled);
+            Assert.True(hips.IsPlaying("eden") && hips["eden"].speed == -1);
+            Assert.Contains("\nWas it a dream?!\n", Stare(null, 0, 7));
+            Stare("eden", -15, 9);
+            Assert.Equal(1, IOEden.cnt);
+            Host.Wait(25f);
+            Assert.Single(Regex.Matches(Play.Log, "sending hiden scene"));
+        });
     }
 }
