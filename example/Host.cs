@@ -39,7 +39,10 @@ public static class Host
         float pitch = -Mathf.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
         Quaternion frame = cam.parent.parent == null ? Quaternion.identity : cam.parent.parent.rotation;
         Quaternion wanted = Quaternion.Inverse(frame) * Quaternion.Euler(pitch, yaw, roll ?? AxisManager.getTilt());
-        Quaternion sensors = Cardboard.SDK.SensorRotation * Quaternion.Inverse(head.rotation) * wanted;
+        // The head as the sensors read now, which a pose set since the last frame may have changed.
+        Cardboard.SDK.UpdateState();
+        Quaternion now = head.parent.rotation * Cardboard.SDK.HeadRotation;
+        Quaternion sensors = Cardboard.SDK.SensorRotation * Quaternion.Inverse(now) * wanted;
         Cardboard.SDK.SetSensors(sensors, Vector3.zero);
         return true;
     }

@@ -26,7 +26,9 @@ public static class Program
                 Console.WriteLine("? " + line.Trim() + ": " + e.Message);
             }
         }
-        if (Application.isQuitRequested) Console.WriteLine("quit");
+        // The input ended: the player closes the app.
+        if (!Application.isQuitRequested) Application.Quit();
+        Console.WriteLine("quit");
     }
 
     private static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -106,17 +106,17 @@ public static class Scenes
         for (int i = 0; i < 4; i++)
             Make("rt" + i, timer.transform, new Vector3(0, 0.01f * i, 0), Vector3.one * 0.01f, typeof(MeshRenderer)).SetActive(false);
 
-        // The fast access bar, looked at below the camera.
+        // The fast access bar below the camera: its button 62 degrees down, the others 29.
         GameObject fab = Make("FastAccess", null, Vector3.zero, Vector3.one, typeof(FastAccessBarControl));
         GameObject bar = Make("fast-access-bar", fab.transform, Vector3.zero, Vector3.one, typeof(Animator));
         Fab<IOFAB>("MenuButton", bar.transform, new Vector3(0, -0.8f, 0.42f));
-        Fab<IOFABL>("fab-left", bar.transform, new Vector3(-0.21f, -0.62f, 0.5f));
-        Fab<IOFABRecenter>("fab-recenter", bar.transform, new Vector3(-0.14f, -0.62f, 0.5f));
-        Fab<IOFABWalk>("fab-walk", bar.transform, new Vector3(-0.07f, -0.62f, 0.5f));
-        Fab<IOFABMenu>("fab-menu", bar.transform, new Vector3(0, -0.62f, 0.5f));
-        Fab<IOFABRun>("fab-run", bar.transform, new Vector3(0.07f, -0.62f, 0.5f));
-        Fab<IOFABInventory>("fab-inventory", bar.transform, new Vector3(0.14f, -0.62f, 0.5f));
-        Fab<IOFABR>("fab-right", bar.transform, new Vector3(0.21f, -0.62f, 0.5f));
+        Fab<IOFABL>("fab-left", bar.transform, new Vector3(-0.21f, -0.3f, 0.55f));
+        Fab<IOFABRecenter>("fab-recenter", bar.transform, new Vector3(-0.14f, -0.3f, 0.55f));
+        Fab<IOFABWalk>("fab-walk", bar.transform, new Vector3(-0.07f, -0.3f, 0.55f));
+        Fab<IOFABMenu>("fab-menu", bar.transform, new Vector3(0, -0.3f, 0.55f));
+        Fab<IOFABRun>("fab-run", bar.transform, new Vector3(0.07f, -0.3f, 0.55f));
+        Fab<IOFABInventory>("fab-inventory", bar.transform, new Vector3(0.14f, -0.3f, 0.55f));
+        Fab<IOFABR>("fab-right", bar.transform, new Vector3(0.21f, -0.3f, 0.55f));
 
         // The room: objects on two rings around the eye, looked at 12 degrees up or down.
         Io<IOBookEden>("books-eden", 45, -12);

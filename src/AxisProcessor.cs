@@ -8,8 +8,10 @@ public class AxisProcessor : MonoBehaviour {
 
 	/// <summary>
 	/// Pitch bands in degrees: the HUD and walking want the wider one, the gaze bridge the narrower.
+	/// The fast access bar is looked at more than 20 degrees down and its Walk and Run buttons walk,
+	/// so the wide band takes it in; looking at the feet is beyond it and stops.
 	/// </summary>
-	private static readonly float HORIZON = 20f, HORIZON_STRICT = 10f;
+	private static readonly float HORIZON = 35f, HORIZON_STRICT = 10f;
 
 	/// <summary>
 	/// A stare is a head whose summed variance of yaw, pitch and roll over the last frames stays

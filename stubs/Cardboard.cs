@@ -55,7 +55,7 @@ public class Cardboard : MonoBehaviour
     /// <summary>Host-only: what the phone's sensors read now.</summary>
     public void SetSensors(Quaternion rotation, Vector3 position)
     {
-        sensorRotation = rotation;
+        sensorRotation = Quaternion.Normalize(rotation);
         sensorPosition = position;
     }
 

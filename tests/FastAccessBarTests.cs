@@ -85,6 +85,14 @@ public class FastAccessBarTests
             Assert.Equal("Not available yet.", Play.Text("TextZone"));
             Host.Wait(2);
             Press("fab-walk", 1.5f);
+            // The head stays on the bar, which is level enough to walk on; the feet are not.
+            Vector3 from = Controller.getPosition();
+            Host.Wait(0.5f);
+            Assert.True(Controller.isWalking());
+            Assert.True(Controller.getPosition().z > from.z + 0.3f);
+            Host.Head(0, 45, 0);
+            Host.Wait(0.3f);
+            Assert.True(Controller.isStill());
             Press("fab-menu", 1.5f);
             Assert.True(WEMenuControl.isActive());
             // The menu locks the avatar: walk and run hide.
@@ -149,7 +157,7 @@ public class FastAccessBarTests
             Host.Wait(1.5f);
             Assert.True(Controller.isWalking());
             Assert.Null(GameObject.Find("MenuButton"));
-            Host.Head(0, 30, 0);
+            Host.Head(0, 45, 0);
             Host.Wait(0.3f);
             Assert.NotNull(GameObject.Find("MenuButton"));
         });

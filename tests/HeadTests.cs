@@ -36,7 +36,7 @@ public class HeadTests
             Assert.False(Controller.isRHead());
             Assert.True(Controller.isStaring());
             Assert.True(Controller.isLookH());
-            Host.Head(0, 30, 0);
+            Host.Head(0, 45, 0);
             Host.Wait(0.5f);
             Assert.False(Controller.isLookH());
             Host.Head(0, 0, 0);

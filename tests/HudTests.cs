@@ -30,7 +30,7 @@ public class HudTests
             Host.Wait(0.1f);
             Assert.Null(Play.Text("hud-top"));
             Control.setShowhud(true);
-            Host.Head(0, 30, 0);
+            Host.Head(0, 45, 0);
             Host.Wait(0.1f);
             Assert.Null(Play.Text("hud-right"));
             Host.Head(0, 0, 0);

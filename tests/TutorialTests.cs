@@ -52,7 +52,7 @@ public class TutorialTests
             Assert.True(Controller.isWalkingFast());
             Assert.Equal("Can you stop? (flick left or watch your feet)", Top());
             Assert.False(On("TutorialSprite") || On("TutorialSpriteB"));
-            Host.Head(0, 30, 0);
+            Host.Head(0, 45, 0);
             Host.Wait(0.5f);
             Host.Head(0, 0, 0);
             Host.Wait(0.5f);

@@ -58,7 +58,7 @@ public class WalkTests
             Host.Click("ButtonR");
             Host.Wait(0.5f);
             Assert.True(Controller.isWalking());
-            Host.Head(0, 30, 0);
+            Host.Head(0, 45, 0);
             Host.Wait(0.1f);
             Assert.True(Controller.isStill());
             Host.Head(0, 0, 0);

@@ -29,7 +29,12 @@ namespace UnityEngine
             }
         }
 
-        public static void Quit() { isQuitRequested = true; }
+        /// <summary>Saves the PlayerPrefs, as Unity does on quitting.</summary>
+        public static void Quit()
+        {
+            PlayerPrefs.Save();
+            isQuitRequested = true;
+        }
     }
 
     public static class QualitySettings

@@ -134,7 +134,14 @@ namespace UnityEngine
             return d >= 359.9999f ? 0f : d;
         }
 
+        /// <summary>The inverse of a unit quaternion.</summary>
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
+        public static Quaternion Normalize(Quaternion q)
+        {
+            float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return m < 1e-6f ? identity : new Quaternion(q.x / m, q.y / m, q.z / m, q.w / m);
+        }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
