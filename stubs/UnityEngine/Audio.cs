@@ -11,7 +11,6 @@ namespace UnityEngine
         public static readonly List<string> played = new List<string>();
 
         public AudioClip clip;
-        public float volume = 1f;
 
         public bool isPlaying { get; private set; }
 

@@ -259,7 +259,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.activeSelf_ = source.activeSelf_;
             map[source] = copy;
             map[source.transform] = copy.transform;

@@ -26,22 +26,20 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { prefs[key] = value; }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
-        public static int GetInt(string key, int defaultValue)
+        /// <summary>A missing key, or one holding a string, reads 0.</summary>
+        public static int GetInt(string key)
         {
             object v;
-            return prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+            return prefs.TryGetValue(key, out v) && v is int ? (int)v : 0;
         }
 
         public static void SetString(string key, string value) { prefs[key] = value; }
 
-        public static string GetString(string key) { return GetString(key, string.Empty); }
-
-        public static string GetString(string key, string defaultValue)
+        /// <summary>A missing key, or one holding an int, reads empty.</summary>
+        public static string GetString(string key)
         {
             object v;
-            return prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+            return prefs.TryGetValue(key, out v) && v is string ? (string)v : string.Empty;
         }
 
         public static bool HasKey(string key) { return prefs.ContainsKey(key); }

@@ -174,7 +174,6 @@ namespace UnityEngine
             }
             if (near > far || near <= 0 || near > maxDistance) return false;
             hitInfo.distance = (float)near;
-            hitInfo.point = ray.GetPoint((float)near);
             hitInfo.collider = this;
             return true;
         }
