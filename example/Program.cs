@@ -16,6 +16,7 @@ public static class Program
         {
             string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0 || w[0].StartsWith("#")) continue;
+            Console.Out.Flush();
             Console.WriteLine("> " + line.Trim());
             try
             {
@@ -70,10 +71,18 @@ public static class Program
         public override void WriteLine(string value)
         {
             if (value == last) { repeats++; return; }
-            if (repeats > 0) inner.WriteLine("  (repeated " + repeats + " times)");
+            Flush();
             last = value;
-            repeats = 0;
             inner.WriteLine(value);
+        }
+
+        /// <summary>Notes the repeats so far; the next line is printed whatever it is.</summary>
+        public override void Flush()
+        {
+            if (repeats > 0) inner.WriteLine("  (repeated " + repeats + " times)");
+            repeats = 0;
+            last = null;
+            inner.Flush();
         }
     }
 }
