@@ -50,11 +50,17 @@ public class AugmentedCubeTests
     }
 
     [Fact]
-    public void Ring_fills_by_fraction_while_staring()
+    public void Ring_fills_by_fraction_while_staring_and_clears_when_looking_away()
     {
         Isolated.Run(() =>
         {
             Play.Exploring();
+            Host.Look("fruits");
+            Host.Wait(0.8f);
+            Assert.Equal("1100", Ring());
+            Host.Head(0, 0, 0);
+            Host.Wait(0.3f);
+            Assert.Equal("0000", Ring());
             Host.Look("fruits");
             string seen = Ring();
             for (int i = 0; i < 125; i++)

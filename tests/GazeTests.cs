@@ -1,19 +1,10 @@
-// Gaze interaction (job 6): control hand-over, the cube label, the stare ring and action, the
-// nearer hit, late lock, unready objects and indexed ids.
+// Gaze interaction (job 6): control hand-over, the cube label, the stare action, the nearer hit,
+// late lock, unready objects and indexed ids. The stare ring is in AugmentedCubeTests.
 using UnityEngine;
 using Xunit;
 
 public class GazeTests
 {
-    /// <summary>The stare ring's segments rt0..rt3, "1" for each one shown.</summary>
-    private static string Ring()
-    {
-        string s = string.Empty;
-        foreach (Transform r in GameObject.Find("ICubeRoot/timer-right").transform)
-            s += r.gameObject.activeSelf ? "1" : "0";
-        return s;
-    }
-
     [Fact]
     public void Tilted_stare_plays_the_objects_line()
     {
@@ -52,30 +43,6 @@ public class GazeTests
             Host.Look("globe");
             Host.Wait(0.4f);
             Assert.Equal("Globe", Play.Text("ICubeText"));
-        });
-    }
-
-    [Fact]
-    public void Stare_fills_the_ring_and_looking_away_clears_it()
-    {
-        Isolated.Run(() =>
-        {
-            Play.Exploring();
-            Host.Look("fruits");
-            Host.Wait(0.8f);
-            Assert.Equal("1100", Ring());
-            Host.Head(0, 0, 0);
-            Host.Wait(0.3f);
-            Assert.Equal("0000", Ring());
-            Host.Look("fruits");
-            string seen = Ring();
-            for (int i = 0; i < 60; i++)
-            {
-                Host.Wait(0.04f);
-                if (!seen.EndsWith(Ring())) seen += " " + Ring();
-            }
-            Assert.Equal("0000 1000 1100 1110 1111 0000", seen);
-            Assert.NotNull(Play.Text("TextZone"));
         });
     }
 

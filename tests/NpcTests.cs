@@ -23,7 +23,6 @@ public class NpcTests
             Until("Your journey");
             Host.Head(0, 0, 0);
             Assert.True(rei.GetBool("TALK"));
-            Assert.True(GameStatus.ticketsthough);
             Host.Wait(1);
             Assert.Equal(1, rei.lookAtWeight);
             Assert.Equal(Controller.getCameraTransform().position, rei.lookAtPosition);

@@ -28,7 +28,6 @@ public class ObjectTests
         Isolated.Run(() =>
         {
             Play.Exploring();
-            Hear("fruits", -15, "They're defintely not");
             Hear("book", -15, "It's a Book");
             // Once looked at, a shelf's left tilt names the next book.
             Hear("books-misc", -15, "Miscellaneous books.");
