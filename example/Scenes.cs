@@ -55,7 +55,10 @@ public static class Scenes
 
     private static void Music()
     {
-        Make("Music", null, Vector3.zero, Vector3.one, typeof(AudioSource), typeof(MusicControl)).GetComponent<AudioSource>().clip = Clip("theme");
+        // GameSettings starts or pauses it by the setting, so it does not play on awake.
+        AudioSource music = Make("Music", null, Vector3.zero, Vector3.one, typeof(AudioSource), typeof(MusicControl)).GetComponent<AudioSource>();
+        music.clip = Clip("theme");
+        music.playOnAwake = false;
     }
 
     private static void BuildApartment()
@@ -70,7 +73,8 @@ public static class Scenes
         player.tag = "Player";
         GameObject cam = Make("Camera", player.transform, new Vector3(0, 0.85f, 0), Vector3.one, typeof(Camera), typeof(CameraGaze), typeof(Props));
         // Met by a level gaze wherever the player faces; a still, tilted head there walks.
-        Make("GazeBridge", player.transform, new Vector3(0, 0.85f, 1.2f), new Vector3(2f, 0.2f, 0.05f), typeof(Collider), typeof(IODefaultGazeBridgeAA));
+        // It is the walking control itself, so taking control does not stop a run (stoprush off).
+        Make("GazeBridge", player.transform, new Vector3(0, 0.85f, 1.2f), new Vector3(2f, 0.2f, 0.05f), typeof(Collider), typeof(IODefaultGazeBridgeAA)).GetComponent<IODefaultGazeBridgeAA>().stoprush = false;
 
         // The head: UnityControl turns with keys and touch, CardboardControl under it with the headset.
         GameObject head = Make("HeadRig", null, Vector3.zero, Vector3.one, typeof(UnityControl));

@@ -1,15 +1,15 @@
 /// <summary>
-/// Puts the fast access bar's debug screen on the menu stack, and takes it off at the next Switch.
+/// Puts the fast access bar's debug screen on the menu stack, and takes it off at the next Switch
+/// while it is the screen on show.
 /// </summary>
 public class DebugDisplayController {
 
-	private static bool shown = false;
+	private static WEMenuScreen screen = null;
 
 	public static void Switch() {
-		if (shown)
+		if (screen != null && screen.getScreenRoot() != null)
 			WEMenuControl.unstack();
 		else
-			WEMenuControl.stack(IOFAB.getDebugMenu());
-		shown = !shown;
+			WEMenuControl.stack(screen = IOFAB.getDebugMenu());
 	}
 }

@@ -73,6 +73,7 @@ public class WEMenuTrigger : SimpleInteractiveObject
 	}
 	
 	void OnDestroy(){
+		releaseControl(this);
 		unregister();
 	}
 	

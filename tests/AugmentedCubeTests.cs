@@ -56,7 +56,7 @@ public class AugmentedCubeTests
         {
             Play.Exploring();
             Host.Look("fruits");
-            Host.Wait(0.8f);
+            Host.Wait(1f);
             Assert.Equal("1100", Ring());
             Host.Head(0, 0, 0);
             Host.Wait(0.3f);

@@ -18,6 +18,7 @@ public class CubeTests
             Host.Look("cyber-cube", -15);
             Host.Wait(6);
             Assert.True(cube.GetBool("CUBEON"));
+            Assert.Equal(new[] { "bip" }, AudioSource.played.FindAll(c => c == "bip"));
             Assert.Equal(v + 1, Handheld.vibrations);
             Assert.StartsWith("Connecting to Cyber network", Play.Text("CyberCubeTextZone"));
             Assert.NotEmpty(Play.Text("CyberCubeASCIILogo").Trim());

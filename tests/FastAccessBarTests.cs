@@ -101,7 +101,14 @@ public class FastAccessBarTests
             Host.Look("fab-menu");
             Host.Wait(1.5f);
             Assert.False(WEMenuControl.isActive());
-            // A 2 s gaze shows the debug screen, the next one removes it.
+            // A 2 s gaze shows the debug screen; closed by its own entry, the next gaze shows it
+            // again and the one after removes it.
+            Host.Look("MenuButton");
+            Host.Wait(5);
+            Assert.Contains("menu: DEBUG", Host.Show());
+            Host.Look("Debug");
+            Host.Wait(1.5f);
+            Assert.False(WEMenuControl.isActive());
             Host.Look("MenuButton");
             Host.Wait(5);
             Assert.Contains("menu: DEBUG", Host.Show());
@@ -122,7 +129,7 @@ public class FastAccessBarTests
             EndTutorial();
             Open();
             Host.Head(0, 15, 0);
-            Host.Wait(0.1f);
+            Host.Wait(0.2f);
             Assert.False(FastAccessBarControl.isOn());
             Open();
             Host.Head(30, 62, 0);

@@ -38,12 +38,10 @@ public static class Play
         Assert.True(Host.Look("Close menu"));
         Host.Wait(1.5f);
         Assert.False(WEMenuControl.isActive());
-        // The closed menu's entry keeps control until another object takes it and lets it go.
-        Host.Look("fruits");
-        Host.Wait(0.5f);
+        // The closed menu's entry, destroyed while gazed at, hands control back to the default.
+        Assert.True(InteractiveObject.isDefaultIOActive());
         Host.Head(0, 0, 0);
         Host.Wait(0.5f);
-        Assert.True(InteractiveObject.isDefaultIOActive());
     }
 
     /// <summary>A scene of that name with nothing in it, for the parts that run without a scene.</summary>

@@ -17,11 +17,17 @@ public class WalkTests
             Assert.True(Controller.isWalking());
             Assert.True(Controller.getPosition().x > 0.5f);
             Assert.Equal(0, Controller.getPosition().z, 3);
-            Host.Head(90, 0, 0);
-            Host.Wait(0.5f);
-            Host.Head(90, 0, -15);
-            Host.Wait(1.2f);
-            Assert.True(Controller.isStill());
+            // Left runs or stops a run, right walks or stops a walk: running, right walks.
+            string states = string.Empty;
+            foreach (int roll in new[] { 15, 15, -15, 15, -15, -15 })
+            {
+                Host.Head(90, 0, 0);
+                Host.Wait(0.5f);
+                Host.Head(90, 0, roll);
+                Host.Wait(1.2f);
+                states += Controller.isWalkingFast() ? "run " : Controller.isWalking() ? "walk " : "still ";
+            }
+            Assert.Equal("run still walk run walk still ", states);
         });
     }
 

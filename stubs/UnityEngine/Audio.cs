@@ -12,11 +12,18 @@ namespace UnityEngine
 
         public AudioClip clip;
 
+        public bool playOnAwake = true;
+
         public bool isPlaying { get; private set; }
 
         internal static void Record(AudioClip clip)
         {
             if (clip != null) played.Add(clip.name);
+        }
+
+        internal void Awake()
+        {
+            if (playOnAwake && enabled) Play();
         }
 
         public void Play()

@@ -104,6 +104,7 @@ namespace UnityEngine
             if (c.awakened || c.destroyed) return;
             c.awakened = true;
             if (c is MonoBehaviour) Send(c, "Awake");
+            else if (c is AudioSource) ((AudioSource)c).Awake();
         }
 
         private static void AwakeAll()
