@@ -95,11 +95,9 @@ public class AugmentedPlayerManager : MonoBehaviour {
 		if(!iscubeinitialized)
 			return;
 		
-		// If a hide is pending, this call only cancels it and returns, leaving the text and scale
-		// as they are.
+		// If a hide is pending, this call cancels it and shows the new text at full scale.
 		if(_this.shutdowninprogress) {
 			_this.shutdowninprogress = false;
-			return;
 		} 
 		
 		_this.icubrenderer.transform.localScale = Vector3.one;

@@ -14,11 +14,11 @@ public class AxisProcessor : MonoBehaviour {
 	private static readonly float HORIZON = 35f, HORIZON_STRICT = 10f;
 
 	/// <summary>
-	/// A stare is a head whose summed variance of yaw, pitch and roll over the last frames stays
-	/// under this, in square degrees.
+	/// A stare is a head whose summed standard deviation of yaw, pitch and roll over the last
+	/// frames stays under this, in degrees.
 	/// </summary>
 	private static readonly int STARE_FRAMES = 10;
-	private static readonly float STARE_VARIANCE = 0.1f;
+	private static readonly float STARE_DEVIATION = 0.3f;
 
 	private static bool detectflick = true;
 
@@ -53,7 +53,7 @@ public class AxisProcessor : MonoBehaviour {
 		yaws[i] = yaw;
 		pitches[i] = pitch;
 		rolls[i] = roll;
-		isstarring = samples >= STARE_FRAMES && spread(yaws, yaw) + spread(pitches, pitch) + spread(rolls, roll) < STARE_VARIANCE;
+		isstarring = samples >= STARE_FRAMES && spread(yaws, yaw) + spread(pitches, pitch) + spread(rolls, roll) < STARE_DEVIATION;
 	}
 
 	/// <summary>
@@ -70,7 +70,7 @@ public class AxisProcessor : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The variance of the angles around the latest one, so the wrap at 180 degrees does not count.
+	/// The standard deviation of the angles around the latest one, so the wrap at 180 degrees does not count.
 	/// </summary>
 	private static float spread(float[] angles, float latest) {
 		float[] d = new float[angles.Length];

@@ -303,7 +303,8 @@ public class Controller : MonoBehaviour
 
     static public bool moveCamera(string transform)
     {
-		return moveCamera(GameObject.Find(transform).transform);
+		GameObject go = GameObject.Find(transform);
+		return moveCamera(go == null ? null : go.transform);
     }
     static public bool moveCamera(Transform t)
     {

@@ -124,9 +124,9 @@ public class DialogReader
                         // subtitle.
                         ld.Add(new SentenceText(CHAR.Key(sents[0]), MOOD.Key(sents[1]), sents[2].Replace("\\n", "\n")));
                     } else { // character, mood, delay_in_sec, text
-                        // float.Parse uses the current culture, so a comma-decimal locale reads
-                        // "2.5" differently. Any parts beyond the fourth are dropped.
-                        ld.Add(new SentenceText(CHAR.Key(sents[0]), MOOD.Key(sents[1]), float.Parse(sents[2]), sents[3].Replace("\\n", "\n")));
+                        // The delay always has a dot for its decimals, whatever the device's
+                        // locale. Any parts beyond the fourth are dropped.
+                        ld.Add(new SentenceText(CHAR.Key(sents[0]), MOOD.Key(sents[1]), float.Parse(sents[2], System.Globalization.CultureInfo.InvariantCulture), sents[3].Replace("\\n", "\n")));
                     }
                 } // sentence
             }

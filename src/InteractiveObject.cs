@@ -153,13 +153,13 @@ public abstract class InteractiveObject : DeferredBehaviour {
     }
 
     /// <summary>
-    /// ioStart runs before indexing so getIOId can use fields it sets; a duplicate id throws in
-    /// STORE.Add.
+    /// ioStart runs before indexing so getIOId can use fields it sets; an id already stored is
+    /// taken over, so a reloaded scene's object replaces the destroyed one.
     /// </summary>
     private void Start() {
         register();
         ioStart();
-        if (indexed) STORE.Add(getIOId(), this);
+        if (indexed) STORE[getIOId()] = this;
         if (ready)
             onReady();
         else onUnready();

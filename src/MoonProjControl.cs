@@ -22,8 +22,9 @@ public class MoonProjControl : MonoBehaviour
 	void Awake()
 	{
 		dlight = GetComponent<Projector>().material;
-		// Starts nearly black (value 0.01) so the aurora fades in.
+		// Starts nearly black (value 0.01) so the aurora fades in, toward a first target in range.
 		dlight.color = UTILS.HSVToRGB(h = 1f,s = 0.8f,v = 0.01f);
+		tint = UnityEngine.Random.Range(0.01f,0.45f);
 	}
 	
 	public static Color getAuroraColor()

@@ -32,14 +32,14 @@ public class SADoor : ScriptAction {
 
     /// <summary>
     /// Each call toggles; an opening also schedules one more call that closes the door after
-    /// autoclosetime seconds, or never when it is 0.
+    /// autoclosetime seconds if it is still open, or never when it is 0.
     /// </summary>
     public override void Do(params object[] args) {
         open = !open;
         target = open ? vopen : vclose;
         if (open && autoclosetime > 0) {
             SceneUtils.instance.runIn(autoclosetime, delegate {
-                Do(args);
+                if (open) Do(args);
             });
         }
         audiosrc.PlayOneShot(open ? opensound : closesound);

@@ -16,12 +16,12 @@ public sealed class UTILS  {
 	}
 
 	public static float atof(string s){
-		// Null or empty gives 0; other text goes through float.Parse, which follows the current
-		// culture.
+		// Null or empty gives 0; other text goes through float.Parse with a dot for the decimals,
+		// whatever the device's locale.
 		if (s == null || string.Empty.Equals(s)) {
 			return 0f;
 		} else {
-			return float.Parse(s);
+			return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -115,8 +115,8 @@ public sealed class UTILS  {
 		for (int i = 0; i < array.Length; i++) {
 			sum += (array[i] - mean) * (array[i] - mean);
 		}
-		// Returns the variance (mean squared deviation), with no square root taken.
-		return ((float)sum / array.Length);
+		// The square root of the mean squared deviation.
+		return Mathf.Sqrt((float)sum / array.Length);
 	}
 	
 	public static Color cloneWithAlpha(Color c, float a) {

@@ -84,6 +84,13 @@ public class ActionTests
             Assert.Equal(new Vector3(0, 1, 6), door.position);
             Assert.False(light.enabled);
             Assert.Equal("door-close", AudioSource.played[AudioSource.played.Count - 1]);
+            // Closed before it closes itself, it stays closed.
+            SADoor sadoor = door.GetComponent<SADoor>();
+            sadoor.Do();
+            sadoor.Do();
+            Host.Wait(1.5f);
+            Assert.Equal(new Vector3(0, 1, 6), door.position);
+            Assert.Equal("door-close", AudioSource.played[AudioSource.played.Count - 1]);
             // Denied: red; the door opens only if forced.
             IMbuttoncommand button = GameObject.Find("door-button").GetComponent<IMbuttoncommand>();
             button.granted = false;

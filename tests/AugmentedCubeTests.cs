@@ -46,6 +46,13 @@ public class AugmentedCubeTests
                 Assert.True(cube.GetComponent<Renderer>().enabled);
             }
             Assert.Equal("Fruits", Play.Text("ICubeText"));
+            // A new message while it shrinks shows at once, at full size.
+            Host.Head(0, 0, 0);
+            Host.Wait(0.14f);
+            AugmentedPlayerManager.enableCube("Note");
+            Host.Wait(0.02f);
+            Assert.Equal("Note", Play.Text("ICubeText"));
+            Assert.Equal(Vector3.one, cube.localScale);
         });
     }
 

@@ -75,6 +75,10 @@ public class GazeTests
             Host.Wait(0.2f);
             Assert.False(Controller.isCameraOnHead());
             Assert.True(InteractiveObject.isDefaultIOActive());
+            // Reloaded, the scene's indexed objects take their ids over from the destroyed ones.
+            UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+            Host.Wait(0.5f);
+            Assert.Same(GameObject.Find("window-gaia").GetComponent<IONGaia>(), InteractiveObject.getIo("newgaea"));
         });
     }
 }

@@ -54,7 +54,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void Dice_and_variance()
+    public void Dice_and_standard_deviation()
     {
         Random.InitState(1);
         int hits = 0;
@@ -62,8 +62,8 @@ public class HelperTests
         // True with a chance of 1 - f; never at f = 1.
         Assert.InRange(hits, 700, 800);
         Assert.False(UTILS.dice(1f));
-        // The mean squared deviation, with no square root.
-        Assert.Equal(1.25f, UTILS.StdDev(new float[] { 1, 2, 3, 4 }));
+        // The standard deviation: the square root of the mean squared deviation.
+        Assert.Equal(2f, UTILS.StdDev(new float[] { 2, 4, 4, 4, 5, 5, 7, 9 }));
     }
 
     [Fact]
