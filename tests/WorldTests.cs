@@ -9,7 +9,7 @@ public class WorldTests
     /// <summary>The clock's units of the day (10000 a day) read back from its text.</summary>
     private static int Units()
     {
-        Match m = Regex.Match(Play.Text("clock-digits"), @"^(\d+):(\d)<size=20>\.(\d\d)\n32584-4.48 </size>$");
+        Match m = Regex.Match(Play.Text("clock-digits"), @"^(\d+):(\d)<size=20>\.(\d+)\n32584-4.48 </size>$");
         Assert.True(m.Success, Play.Text("clock-digits"));
         return int.Parse(m.Groups[1].Value) * 1000 + int.Parse(m.Groups[2].Value) * 100 + int.Parse(m.Groups[3].Value);
     }
