@@ -95,10 +95,8 @@ public class AugmentedPlayerManager : MonoBehaviour {
 		if(!iscubeinitialized)
 			return;
 		
-		// If a hide is pending, this call cancels it and shows the new text at full scale.
-		if(_this.shutdowninprogress) {
-			_this.shutdowninprogress = false;
-		} 
+		// A pending hide is cancelled, and the new text shows at full scale.
+		_this.shutdowninprogress = false;
 		
 		_this.icubrenderer.transform.localScale = Vector3.one;
 		

@@ -12,10 +12,7 @@ public class ClassTests
             Play.Empty("lab");
             Play.Asset("logic_lab", "%later\ndelay 1.5 {store _x 1;inc _n}\n");
             // On a device whose locale has a decimal comma, "1.5" is still a second and a half.
-            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try { LogicFileReader.INIT(); LogicItem.process(LogicItem.at("%later")); }
-            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Play.WithDecimalComma(() => { LogicFileReader.INIT(); LogicItem.process(LogicItem.at("%later")); });
             Host.Wait(1.4f);
             Assert.Null(GameState.retr("_x"));
             Host.Wait(0.2f);

@@ -59,6 +59,15 @@ public static class Play
         PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("GAME_PREFS");
     }
 
+    /// <summary>Runs that as on a device whose locale has a decimal comma (German).</summary>
+    public static void WithDecimalComma(Action body)
+    {
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { body(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
+
     /// <summary>A text asset as the project's Resources would hold it.</summary>
     public static void Asset(string name, string text)
     {

@@ -13,10 +13,7 @@ public class ReaderTests
             Play.Asset("English_lab", "# a comment\n@one\nself||smile||Hello there\nrei||sad||2.5||Two\\nlines\n\norphan line\n@two\nself||neutral\n$store a 1\nms||fear||" + new string('x', 37) + "\n");
             Play.Asset("English_common", "@one\neden||neutral||From common\n");
             // On a device whose locale has a decimal comma, "2.5" is still two and a half seconds.
-            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            try { DialogReader.INIT(SystemLanguage.English); }
-            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Play.WithDecimalComma(() => DialogReader.INIT(SystemLanguage.English));
 
             SentenceGeneric[] one = DialogReader.get("@one");
             Assert.Equal(3, one.Length);
