@@ -1,4 +1,4 @@
-// Interaction managers and script actions (job 17): lift panel, bed, door button.
+// Interaction managers and script actions: lift panel, bed, door button.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Ambient effects (job 22): moonlight and aurora drift, track lights, ship lights, cull distance.
+// Ambient effects: moonlight and aurora drift, track lights, ship lights, cull distance.
 using System;
 using UnityEngine;
 using Xunit;

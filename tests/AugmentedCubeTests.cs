@@ -1,4 +1,4 @@
-// The augmented cube (job 21): the label that follows the gazed object, and the progress ring.
+// The augmented cube: the label that follows the gazed object, and the progress ring.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The boot screen (job 1) and the level start with its settings boot (job 2).
+// The boot screen and the level start with its settings boot.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The cyber cube at the desk (job 19).
+// The cyber cube at the desk.
 using UnityEngine;
 using Xunit;
 

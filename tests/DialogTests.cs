@@ -1,4 +1,4 @@
-// Dialogs (job 10): portraits, the typed subtitle, timed and action sentences, the avatar lock.
+// Dialogs: portraits, the typed subtitle, timed and action sentences, the avatar lock.
 using UnityEngine;
 using Xunit;
 

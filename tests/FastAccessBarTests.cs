@@ -1,4 +1,4 @@
-// The fast access bar (job 16).
+// The fast access bar.
 using UnityEngine;
 using Xunit;
 

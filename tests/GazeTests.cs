@@ -1,4 +1,4 @@
-// Gaze interaction (job 6): control hand-over, the cube label, the stare action, the nearer hit,
+// Gaze interaction: control hand-over, the cube label, the stare action, the nearer hit,
 // late lock, unready objects and indexed ids. The stare ring is in AugmentedCubeTests.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Dialog timing, the UTILS helpers and the scene's helper scripts (job 24).
+// Dialog timing, the UTILS helpers and the scene's helper scripts.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The HUD (job 9): the current object's four hints while the setting is on, the head level and no
+// The HUD: the current object's four hints while the setting is on, the head level and no
 // menu or fade runs.
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Logic scripts (job 12): the level's logic file and each command and condition of LogicItem.
+// Logic scripts: the level's logic file and each command and condition of LogicItem.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Head tracking and look (job 5): the headset's pose, keyboard and touch turns, recenter and Y-lock.
+// Head tracking and look: the headset's pose, keyboard and touch turns, recenter and Y-lock.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The start menu and the menu screens (job 3).
+// The start menu and the menu screens.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// NPCs (job 18): Rei looks at the camera and talks while she speaks; Eden's talk animation.
+// NPCs: Rei looks at the camera and talks while she speaks; Eden's talk animation.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Apartment objects (job 15): lines, seats and get-up, story flags, lamp, quit door.
+// Apartment objects: lines, seats and get-up, story flags, lamp, quit door.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The settings toggles of the menu screens (job 4): live, saved and restored at the next launch.
+// The settings toggles of the menu screens: live, saved and restored at the next launch.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

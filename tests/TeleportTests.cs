@@ -1,4 +1,4 @@
-// Teleport, seats and fades (job 23): Control, Controller, FaderControl and Callable.
+// Teleport, seats and fades: Control, Controller, FaderControl and Callable.
 using UnityEngine;
 using Xunit;
 

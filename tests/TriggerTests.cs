@@ -1,4 +1,4 @@
-// Triggers and flicks (job 7): the tilt axis, the magnet and head flicks through Controller.Update.
+// Triggers and flicks: the tilt axis, the magnet and head flicks through Controller.Update.
 using Xunit;
 
 public class TriggerTests

@@ -1,4 +1,4 @@
-// The tutorial (job 14): walk, run, stop, lamp off, then moving ends it; skipped at the next launch.
+// The tutorial: walk, run, stop, lamp off, then moving ends it; skipped at the next launch.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Walking (job 8): the gaze bridge, the on-screen buttons, walk, run and stop, the horizon, a
+// Walking: the gaze bridge, the on-screen buttons, walk, run and stop, the horizon, a
 // locked avatar and a scene without walking.
 using UnityEngine;
 using Xunit;

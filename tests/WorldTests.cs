@@ -1,4 +1,4 @@
-// World control (job 20): the clock, the tickets dialogue and the hidden bed scene.
+// World control: the clock, the tickets dialogue and the hidden bed scene.
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
