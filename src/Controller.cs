@@ -301,9 +301,9 @@ public class Controller : MonoBehaviour
         Controller.player.transform.position = t.position;
     }
 
-    static public bool moveCamera(string transform)
+    static public bool moveCamera(string name)
     {
-		GameObject go = GameObject.Find(transform);
+		GameObject go = GameObject.Find(name);
 		return moveCamera(go == null ? null : go.transform);
     }
     static public bool moveCamera(Transform t)

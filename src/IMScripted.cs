@@ -19,9 +19,9 @@ public class IMScripted : InteractionManager
     public string righthint;
     public string onstareright;
 
-    private LogicItem[] p;
-    private LogicItem[] s;
-    private LogicItem[] t;
+    private LogicItem[] primary;
+    private LogicItem[] secondary;
+    private LogicItem[] tertiary;
 
     [Header("Properties")]
     public bool ready = true;
@@ -61,17 +61,17 @@ public class IMScripted : InteractionManager
         // wakes; an unknown id leaves null and the trigger does nothing.
         if (!string.IsNullOrEmpty(onstare))
         {
-            p = LogicItem.at(this.onstare);
+            primary = LogicItem.at(this.onstare);
         }
         // An enabled tilt with an empty id passes an empty string to the lookup, which logs a
         // warning and gives null.
         if (enableL)
         {
-            s = LogicItem.at(this.onstareleft);
+            secondary = LogicItem.at(this.onstareleft);
         }
         if (enableR)
         {
-            t = LogicItem.at(this.onstareright);
+            tertiary = LogicItem.at(this.onstareright);
         }
 
     }
@@ -90,17 +90,17 @@ public class IMScripted : InteractionManager
 
     public override void onStared()
     {
-        if (p != null) LogicItem.process(p);
+        if (primary != null) LogicItem.process(primary);
     }
 
     public override void onLeftTilt()
     {
-        if (s != null) LogicItem.process(s);
+        if (secondary != null) LogicItem.process(secondary);
     }
 
     public override void onRightTilt()
     {
-        if (t != null) LogicItem.process(t);
+        if (tertiary != null) LogicItem.process(tertiary);
     }
 
 }

@@ -23,7 +23,7 @@ public class IMbuttoncommand : InteractionManager {
     private Projector _p;
 
     private CardboardAudioSource audiosrc;
-    private bool b;
+    private bool stared;
 
     /// <summary>
     /// Runs from attach(), so manager is already set; requires a ScriptAction-free child named
@@ -52,24 +52,24 @@ public class IMbuttoncommand : InteractionManager {
     /// </summary>
     public override void onRelease() {
         manager.setReady(false);
-        SceneUtils.instance.runIn(b ? 1 : 0, delegate {
+        SceneUtils.instance.runIn(stared ? 1 : 0, delegate {
             _p.material = _base;
             _button.color = coff;
             _p.enabled = false;
-            // Clearing b here lets the next stare play the sound and run the action again.
-            b = false;
+            // Clearing stared here lets the next stare play the sound and run the action again.
+            stared = false;
             manager.setReady(true);
         });
     }
 
     /// <summary>
-    /// Sound and action fire once per stare cycle; b stays set until onRelease resets it.
+    /// Sound and action fire once per stare cycle; stared stays set until onRelease resets it.
     /// </summary>
     public override void onStared() {
         _p.material = granted ? grantmat : denymat;
         _button.color = _p.material.color;
         _p.enabled = true;
-        if (!b) {
+        if (!stared) {
             audiosrc.PlayOneShot(granted ? grantsound : denysound);
             if (action != null) {
                 // With forceaction true the action runs even when access is denied, only the
@@ -78,7 +78,7 @@ public class IMbuttoncommand : InteractionManager {
                     action.Do();
             }
         }
-        b = true;
+        stared = true;
         // Not ready stops further stares until onRelease restores readiness.
         manager.setReady(false);
     }

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class IOLightGen : InteractiveObject
 {
-	private GameObject l;
-	private GameObject a;
+	private GameObject lamplight;
+	private GameObject lampbody;
 	
 	private static Color emcol = Color.Lerp(Color.black,Color.white, 0.1f);
 	
@@ -23,12 +23,12 @@ public class IOLightGen : InteractiveObject
 	
 	public override string getLeftHint()
 	{
-		return l.GetComponent<Light>().enabled?"Swith off":"Swith on";
+		return lamplight.GetComponent<Light>().enabled?"Swith off":"Swith on";
 	}
 	
 	public override string getRightHint()
 	{
-		return l.GetComponent<Light>().enabled?"Change color":string.Empty;
+		return lamplight.GetComponent<Light>().enabled?"Change color":string.Empty;
 	}
 	
 	/// <summary>
@@ -72,14 +72,15 @@ public class IOLightGen : InteractiveObject
 	}
 	
 	/// <summary>
-	/// l and a must be found here before any hint or tilt handler runs; the final call picks an
-	/// initial colour while the object is not ready, so the nice-colour line stays silent.
+	/// lamplight and lampbody must be found here before any hint or tilt handler runs; the final
+	/// call picks an initial colour while the object is not ready, so the nice-colour line stays
+	/// silent.
 	/// </summary>
 	public override void ioStart()
 	{
-		l = GameObject.Find("lamplight");
-		a = GameObject.Find("lampabj");
-		l.GetComponent<Light>().enabled = true;
+		lamplight = GameObject.Find("lamplight");
+		lampbody = GameObject.Find("lampabj");
+		lamplight.GetComponent<Light>().enabled = true;
 		setDistance(2f);
 		setReady(false);
 		
@@ -111,7 +112,7 @@ public class IOLightGen : InteractiveObject
 	
 	public override void onRightTilt()
 	{
-		if(!l.GetComponent<Light>().enabled)
+		if(!lamplight.GetComponent<Light>().enabled)
 			return;
 		
 		// Saturation 0.2..0.7 and value 0.5..0.9 keep the colour neither grey nor dark; the body
@@ -120,8 +121,8 @@ public class IOLightGen : InteractiveObject
 		sat = UnityEngine.Random.Range(0.2f,0.7f);
 		val = UnityEngine.Random.Range(0.5f,0.9f);
 		
-		l.GetComponent<Light>().color = UTILS.HSVToRGB(hue, sat, val);
-		a.GetComponent<Renderer>().material.color = l.GetComponent<Light>().color;
+		lamplight.GetComponent<Light>().color = UTILS.HSVToRGB(hue, sat, val);
+		lampbody.GetComponent<Renderer>().material.color = lamplight.GetComponent<Light>().color;
 		
 		// A hue above 0.9 happens on about one tilt in ten.
 		if(isReady()&&hue>0.9)
@@ -132,17 +133,17 @@ public class IOLightGen : InteractiveObject
 	
 	public override void onLeftTilt()
 	{
-		Light lg = l.GetComponent<Light>();
+		Light lg = lamplight.GetComponent<Light>();
 		lg.enabled = !lg.enabled;
-		a.GetComponent<Renderer>().shadowCastingMode = lg.enabled?UnityEngine.Rendering.ShadowCastingMode.Off:UnityEngine.Rendering.ShadowCastingMode.On;
+		lampbody.GetComponent<Renderer>().shadowCastingMode = lg.enabled?UnityEngine.Rendering.ShadowCastingMode.Off:UnityEngine.Rendering.ShadowCastingMode.On;
 		
 		if(!lg.enabled)
 		{
-			a.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+			lampbody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 		}
 		else
 		{
-			a.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+			lampbody.GetComponent<Renderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
 		}
 		
 		// A switch off at step 0 moves to 1, and switching back on at step 1 ends at 99.
@@ -151,15 +152,15 @@ public class IOLightGen : InteractiveObject
 		
 		// When off, the body is darkened (value 0.05) and its emission removed; when on, it takes
 		// the light colour and a faint 10% grey emission.
-		if(!l.GetComponent<Light>().enabled)
+		if(!lamplight.GetComponent<Light>().enabled)
 		{
-			a.GetComponent<Renderer>().material.color = UTILS.HSVToRGB(0,0,0.05f);
-			a.GetComponent<Renderer>().material.SetColor("_Emission" , Color.black);
+			lampbody.GetComponent<Renderer>().material.color = UTILS.HSVToRGB(0,0,0.05f);
+			lampbody.GetComponent<Renderer>().material.SetColor("_Emission" , Color.black);
 		}
 		else
 		{
-			a.GetComponent<Renderer>().material.color = l.GetComponent<Light>().color;
-			a.GetComponent<Renderer>().material.SetColor ("_Emission" , emcol);
+			lampbody.GetComponent<Renderer>().material.color = lamplight.GetComponent<Light>().color;
+			lampbody.GetComponent<Renderer>().material.SetColor ("_Emission" , emcol);
 		}
 	}
 }

@@ -44,7 +44,7 @@ public abstract class InteractiveObject : DeferredBehaviour {
     /// Previous ready value; setReady only fires onReady or onUnready when the state actually
     /// changes.
     /// </summary>
-    private bool p = true;
+    private bool wasReady = true;
 
     #region misc
 
@@ -79,14 +79,14 @@ public abstract class InteractiveObject : DeferredBehaviour {
     /// <param name="b">To set clickable</param>
     public void setReady(bool b) {
         ready = b;
-        if (p != ready) {
+        if (wasReady != ready) {
             if (tracecontrol)
                 Debug.Log($"{this} state changed to ready={ready}");
             if (ready)
                 onReady();
             else onUnready();
         }
-        p = ready;
+        wasReady = ready;
     }
 
     public bool isReady() {

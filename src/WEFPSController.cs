@@ -14,24 +14,24 @@ public class WEFPSController : MonoBehaviour {
 	/// Reports locked until canwalk(true) has been received.
 	/// </summary>
 	public static bool isLocked() {
-        return !lb;
+        return !lastcanwalk;
 	}
 
 	private static bool notified = false;
-	private static float lf;
-	private static bool lb;
+	private static float lastspeed;
+	private static bool lastcanwalk;
     private static float walkaxis = 0;
 
 	/// <summary>
 	/// Repeated identical values are dropped; only a change is forwarded.
 	/// </summary>
 	public void walk(float f) {
-		if (f != lf)
+		if (f != lastspeed)
 			notified = false;
 		if (!notified) {
             if (trace) Debug.Log ("walk:" + f);
             jswalk (f);
-			lf = f;
+			lastspeed = f;
 			notified = true;
 		}
 	}
@@ -41,12 +41,12 @@ public class WEFPSController : MonoBehaviour {
 	/// value through.
 	/// </summary>
 	public void canwalk(bool b) {
-		if (b != lb)
+		if (b != lastcanwalk)
 			notified = false;
 		if (!notified) {
             if (trace) Debug.Log ("canwalk:" + b);
             jscanwalk(b);
-			lb = b;
+			lastcanwalk = b;
 			notified = true;
 		}
 	}
@@ -88,8 +88,8 @@ public class WEFPSController : MonoBehaviour {
 	void Awake() {
 		motor = GetComponent<CharacterMotor>();
 		// Reapplies the last values, since the statics outlive a scene reload.
-		jswalk (lf);
-		jscanwalk (lb);
+		jswalk (lastspeed);
+		jscanwalk (lastcanwalk);
 	}
 	
 	void Update() {
