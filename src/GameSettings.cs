@@ -205,11 +205,11 @@ public class GameSettings : MonoBehaviour {
 
 	public static bool isBGMusicEnabled() {
 		// Zero or missing key means music on, since the key stores the inverted flag.
-		return PlayerPrefs.GetInt("nobgmusic") == 0 ? true : false;
+		return PlayerPrefs.GetInt("nobgmusic") == 0;
 	}
 
 	public static bool isFixDrift() {
-		return PlayerPrefs.GetInt("nofixdrift") == 0 ? true : false;
+		return PlayerPrefs.GetInt("nofixdrift") == 0;
 	}
 
 	private static void setFixDrift(bool b) {
@@ -218,7 +218,7 @@ public class GameSettings : MonoBehaviour {
 	}
 
 	public static bool isStereoRender() {
-		return PlayerPrefs.GetInt("nostereo") == 0 ? true : false;
+		return PlayerPrefs.GetInt("nostereo") == 0;
 	}
 
 	public static void setStereorender(bool b) {
@@ -227,7 +227,7 @@ public class GameSettings : MonoBehaviour {
 	}
 
 	public static bool isDistCorrection() {
-		return (PlayerPrefs.GetInt("nodistcorrection") == 0) ? true : false;
+		return PlayerPrefs.GetInt("nodistcorrection") == 0;
 	}
 
 	public static void setDistCorrection(bool b) {

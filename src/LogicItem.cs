@@ -57,7 +57,7 @@ public class LogicItem  {
         this.__src_file = __src_file;
         this.__src_iline = __src_iline;
         this.__id = id;
-        __src_line = (src);
+        __src_line = src;
         parse();
     }
 
@@ -118,12 +118,12 @@ public class LogicItem  {
             {
                 def(delegate
                 {
-                    // Store with no value stores 0.
                     GameState.store(vars[1], vars[2]);
                 });
             }
             else
             {
+                // Store with no value stores 0.
                 def(delegate
                 {
                     GameState.store(vars[1], 0);
@@ -437,19 +437,17 @@ public class LogicItem  {
     /// </summary>
     private LogicItem[] genblock(string inblock)
     {
-        string inblock2 = inblock;
-
-        if (inblock2.StartsWith("{"))
+        if (inblock.StartsWith("{"))
         {
-            if (!inblock2.EndsWith("}"))
+            if (!inblock.EndsWith("}"))
             {
-                Debug.LogErrorFormat("{0}:{1}:{2}:block not closed: {4}\n{3}", __src_file, __src_iline, __src_line, __id, inblock2);
+                Debug.LogErrorFormat("{0}:{1}:{2}:block not closed: {4}\n{3}", __src_file, __src_iline, __src_line, __id, inblock);
             }
             // Cuts the last character even if it is not '}', after logging the error.
-            inblock2 = inblock2.Substring(1, inblock2.Length - 2).Replace('^', ' ');
+            inblock = inblock.Substring(1, inblock.Length - 2).Replace('^', ' ');
         }
 
-        string[] spl = inblock2.Split(SPLIT_SC, StringSplitOptions.None);
+        string[] spl = inblock.Split(SPLIT_SC, StringSplitOptions.None);
 
         LogicItem[] lis = new LogicItem[spl.Length];
 

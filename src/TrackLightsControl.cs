@@ -22,7 +22,7 @@ public class TrackLightsControl : MonoBehaviour {
 		children[0].enabled = false;
 		
 		for(int i=1;i<x_repeat;i++){
-			Transform t = (Transform)Object.Instantiate(source);
+			Transform t = Object.Instantiate(source);
 			t.SetParent(transform);
 			t.localPosition = Vector3.forward * i * x_offset;
 			t.localRotation = source.localRotation;

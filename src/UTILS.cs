@@ -116,7 +116,7 @@ public sealed class UTILS  {
 			sum += (array[i] - mean) * (array[i] - mean);
 		}
 		// The square root of the mean squared deviation.
-		return Mathf.Sqrt((float)sum / array.Length);
+		return Mathf.Sqrt(sum / array.Length);
 	}
 	
 	public static Color cloneWithAlpha(Color c, float a) {

@@ -120,14 +120,14 @@ public class WorldControl : MonoBehaviour {
 		ms = ms / 8640;
 		// Output is the hour, one tenths digit, then a two-digit part from ms % 100, zero padded;
 		// rich-text size tag shrinks the second part.
-		return "" + (int)ms/1000L + ":" + ((int)((ms % 1000)/100)) + "<size=20>."+((int)ms % 100).ToString("00") + "\n32584-4.48 </size>";
+		return "" + ms/1000L + ":" + ((ms % 1000)/100) + "<size=20>."+(ms % 100).ToString("00") + "\n32584-4.48 </size>";
 	}
 
 	public static string getAresTime()
 	{
 	    long ms = System.DateTime.Now.Hour * 60 * 60 * 1000 + System.DateTime.Now.Minute * 1000 * 60 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
 	    ms = ms / 8640;
-	    return ""+ (int) ms / 1000 + ":" + ((int)((ms % 1000)/100)) + "." +((int) ms % 100).ToString("00") + "\n32584-4.48";
+	    return ""+ ms / 1000 + ":" + ((ms % 1000)/100) + "." +(ms % 100).ToString("00") + "\n32584-4.48";
 	}
 
     private void setHidScene()
