@@ -93,23 +93,23 @@ public class APIGateway {
 		Cardboard.SDK.NativeDistortionCorrection = b;
 	}
 
-	public static void CarboardHighres(bool b) {
+	public static void CardboardHighres(bool b) {
 		Cardboard.SDK.HighRes = b;
 	}
 
-	public static void CarboardEE(bool b) {
+	public static void CardboardEE(bool b) {
 		Cardboard.SDK.EE = b;
 	}
 
-	public static void CardbboardUpdateState() {
+	public static void CardboardUpdateState() {
 		Cardboard.SDK.UpdateState();
 	}
 
-	public static Quaternion CardbboardRotation() {
+	public static Quaternion CardboardRotation() {
 		return Cardboard.SDK.HeadRotation;
 	}
 
-	public static Vector3 CardbboardPosition() {
+	public static Vector3 CardboardPosition() {
 		return Cardboard.SDK.HeadPosition;
 	}
 

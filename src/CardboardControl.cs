@@ -42,11 +42,11 @@ public class CardboardControl : MonoBehaviour {
 		if (updated) return;
 		updated = true;
 		
-		APIGateway.CardbboardUpdateState();
+		APIGateway.CardboardUpdateState();
 		
-		transform.localRotation = APIGateway.CardbboardRotation();
+		transform.localRotation = APIGateway.CardboardRotation();
 		if (trackHeadPosition) {
-			transform.localPosition = APIGateway.CardbboardPosition();
+			transform.localPosition = APIGateway.CardboardPosition();
 		}
 
 		// Runs after the new pose is read so the camera uses this frame's head rotation and

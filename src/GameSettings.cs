@@ -59,8 +59,8 @@ public class GameSettings : MonoBehaviour {
             APIGateway.CardboardVREnabled(isStereoRender());
             APIGateway.CardboardFixtDrift(isFixDrift());
             APIGateway.CardboardDistCorrection(isDistCorrection());
-			APIGateway.CarboardHighres (isHighRes ());
-			APIGateway.CarboardEE (isGfxEE ());
+			APIGateway.CardboardHighres (isHighRes ());
+			APIGateway.CardboardEE (isGfxEE ());
 		}
 		if (isAA ()) enableAA();
 		else disableAA();
@@ -282,13 +282,13 @@ public class GameSettings : MonoBehaviour {
 	public static void enableHighRes() {
 		PlayerPrefs.SetInt ("HighRes", 1);
 		PlayerPrefs.Save ();
-		APIGateway.CarboardHighres (true);
+		APIGateway.CardboardHighres (true);
 	}
 
 	public static void disableHighRes() {
 		PlayerPrefs.SetInt ("HighRes", 0);
 		PlayerPrefs.Save ();
-		APIGateway.CarboardHighres (false);
+		APIGateway.CardboardHighres (false);
 	}
 
 	public static bool isAA() {
@@ -325,13 +325,13 @@ public class GameSettings : MonoBehaviour {
 	public static void enableGfxEE() {
 		PlayerPrefs.SetInt ("gfxeestab", 1);
 		PlayerPrefs.Save ();
-		APIGateway.CarboardEE (true);
+		APIGateway.CardboardEE (true);
 	}
 
 	public static void disablGfxEE() {
 		PlayerPrefs.SetInt ("gfxeestab", 0);
 		PlayerPrefs.Save ();
-		APIGateway.CarboardEE (false);
+		APIGateway.CardboardEE (false);
 	}
 
 	public static void setBGMusic(bool enabled) {
