@@ -293,7 +293,6 @@ public class SentenceText : SentenceGeneric
 
     private float auto(string s)
     {
-        float f = s.Split(' ').Length * 250 / 1000f + AUTOLENP;
-        return f;
+        return s.Split(' ').Length * 250 / 1000f + AUTOLENP;
     }
 }

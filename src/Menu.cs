@@ -106,7 +106,7 @@ public class Menu {
     }
 
 	public static WEMenuScreen getMainMenu() {
-		WEMenuScreen screen = new WEMenuScreen(
+		return new WEMenuScreen(
 			new WEMenuTitle("Settings", "Configure viewing mode,\ngraphics quality, ..."),
 			BACK,
 			new WEMenuItem("Audio", "Enable/Disable BG Audio", () => {
@@ -119,7 +119,6 @@ public class Menu {
 				WEMenuControl.stack(getInputMenu());
 			})
 		);
-		return screen;
 	}
 
     /// <summary>
@@ -175,7 +174,7 @@ public class Menu {
 
 
 	public static WEMenuScreen getAudioMenu() {
-		WEMenuScreen screen = new WEMenuScreen(
+		return new WEMenuScreen(
 			new WEMenuTitle("Music", "Enable/Disable background music"),
 			BACK,
 			new WEMenuSelectableItem(
@@ -196,12 +195,11 @@ public class Menu {
 				"Loud SFX", "Play loud SFX in game menus", GameParameter.SOUND_MENU_SFX_LOUD
 			)
 		);
-		return screen;
 	}
 
 
 	public static WEMenuScreen getVRMenu() {
-		WEMenuScreen screen = new WEMenuScreen(
+		return new WEMenuScreen(
 			new WEMenuTitle("VR Mode", "Enable/Disable stereo view\n, enable drift fix, ..."),
 			new WEMenuItem("Back", "Previous menu", () => {
 				WEMenuControl.unstack();
@@ -247,6 +245,5 @@ public class Menu {
 				GameSettings.isHighRes
 			)
 		);
-		return screen;
 	}
 }
